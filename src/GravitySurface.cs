@@ -1,0 +1,73 @@
+using UnityEngine;
+
+/// <summary>
+/// A hit surface sets gravity along its inward normal and lights every surface whose name ends with
+/// the same suffix.
+/// </summary>
+[RequireComponent(typeof(MeshCollider))]
+public class GravitySurface : MonoBehaviour {
+    public static GravitySurface[] surfaces = new GravitySurface[0];
+
+    private static string suffix = string.Empty;
+    public GameObject glowProjector;
+    public GameObject lightSource;
+    public Material defaultMaterial;
+    public Material glowMaterial;
+    public bool useMaterials = true;
+    
+    [SerializeField] bool isOn = false;
+
+    void Start() {
+        Switch(isOn);
+
+        // The static list is what lets ProcessSurfaces reach every surface.
+        ArrayOps.Add(ref surfaces, this);
+    }
+    
+    void OnDisabled() {
+        ArrayOps.Remove(ref surfaces, this);
+    } 
+
+    #region Methods
+    public void OnHit(HitInfo hit) {        
+        Physics.gravity = -hit.normal * 9.8f;
+        // The suffix runs from the first '_' to the end, so name "wall_down" gives "_down"; a name
+        // without '_' throws.
+        suffix = name.Substring(name.IndexOf('_'));
+        ProcessSurfaces();
+        Messenger.Invoke("OnGravityChanged");
+    } 
+        
+    public void Switch(bool enable) {
+        // Switching on turns on lightSource and switching off turns off glowProjector; the other
+        // one is left as it was.
+        if (enable) {            
+            if (useMaterials) renderer.material = glowMaterial;
+            if (lightSource != null) lightSource.active = true;
+            isOn = true;
+        }
+        else {            
+            if (useMaterials) renderer.material = defaultMaterial;
+            if (glowProjector != null) glowProjector.active = false;
+            isOn = false;            
+        }
+    }        
+    
+    static void ProcessSurfaces() {
+        if (surfaces != null && surfaces.Length > 0) {
+            foreach (GravitySurface surface in surfaces) {
+                if (surface != null)
+                    surface.Switch(surface.name.EndsWith(suffix));
+            }
+        }
+    }
+    
+    public static void ResetGravity() {
+        Physics.gravity = Vector3.down * 9.8f;
+        suffix = "_down";
+        ProcessSurfaces();
+        Messenger.Invoke("OnGravityChanged");
+    }
+    
+    #endregion
+}

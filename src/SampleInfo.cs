@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class SampleInfo : MonoBehaviour
+{
+    // Create some GUI, give some info
+    void OnGUI() 
+	{
+        GUILayout.Label("iTween can spin, shake, punch, move, handle audio, fade color and transparency \nand much more with each task needing only one line of code.");
+        // The label and button share one row until EndHorizontal.
+        GUILayout.BeginHorizontal();
+        GUILayout.Label("iTween works with C#, JavaScript and Boo. For full documentation and examples visit:");
+        // Button returns true only on the frame it is clicked, so each click opens the link once.
+        if(GUILayout.Button("http://itween.pixelplacement.com")) 
+		{
+            Application.OpenURL("http://itween.pixelplacement.com");	
+		}
+        GUILayout.EndHorizontal();
+    }
+}
