@@ -29,6 +29,14 @@ public class Gravity : MonoBehaviour, IGravityListener{
 	
 	static public Vector3 custom = Vector3.down;
 	
+	void OnEnable () {
+		Messenger.AddListener("OnGravityChanged", OnGravityChanged);
+	}
+	
+	void OnDisable(){
+		Messenger.RemoveListener("OnGravityChanged", OnGravityChanged);
+	}
+	
 	// Store current gravity on change
 	public void OnGravityChanged () {
 		// Stores the full gravity vector including its magnitude, not just a direction.

@@ -24,7 +24,7 @@ public class GravitySurface : MonoBehaviour {
         ArrayOps.Add(ref surfaces, this);
     }
     
-    void OnDisabled() {
+    void OnDisable() {
         ArrayOps.Remove(ref surfaces, this);
     } 
 

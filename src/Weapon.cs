@@ -68,6 +68,14 @@ public class Weapon : MonoBehaviour {
 		crosshair.Create ();
 	}
 	
+	protected void OnEnable () {
+		Messenger.AddListener ("HideWeapon", Hide);
+	}
+
+	protected void OnDisable () {
+		Messenger.RemoveListener ("HideWeapon", Hide);
+	}
+	
 	private void Start () {
 		// show weapons or hide weapons if wanted
 		if(!hidden) {
@@ -297,14 +305,11 @@ public class Weapon : MonoBehaviour {
 			if (child.name == name)
 				return child;
 			
-			// Checks each grandchild and its subtree, so the grandchildren of child are searched
-			// but child's own subtree is reached through them.
-			foreach (Transform c in child) {
-				Transform result = FindTransform(c, name);
-				
-				if (result != null)
-					return result;
-			}
+			// Searches child's own subtree, so every level below root is reached.
+			Transform result = FindTransform(child, name);
+			
+			if (result != null)
+				return result;
 		}
 		
 		return null;

@@ -120,6 +120,7 @@ public class WeaponController : UnityBehaviour {
 		
 		// The laser stays on from the shot until OnShotEnd or disable.
 		laser.enabled = true;
+		weapon.hitInfo = laser.GetRaycast ();
 		laser.Hit ();
 	}
 	

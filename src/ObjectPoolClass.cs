@@ -1,0 +1,5 @@
+/// <summary>
+/// Placeholder for the pool type of GravityGun.particles; nothing uses it.
+/// </summary>
+public class ObjectPoolClass {
+}
