@@ -86,24 +86,24 @@ public class GameEditor : MonoBehaviour {
     void AddVoid(Vector3 point) {
         if (point.x >= WORLD_SIZE || point.y >= WORLD_SIZE || point.z >= WORLD_SIZE) return;
         SetCell(point, 0);
-        // A neighbour only gets a wall when it is unset or open, so walls already placed keep
-        // their type; an open neighbour gets walled over here.
-        if (GetCell(point + Vector3.left) <= 0) {
+        // A neighbour only gets a wall when it is unset, so walls already placed keep their type
+        // and carved cells stay open.
+        if (GetCell(point + Vector3.left) < 0) {
             SetCell(point + Vector3.left, 1);
         }
-        if (GetCell(point + Vector3.right) <= 0) {
+        if (GetCell(point + Vector3.right) < 0) {
             SetCell(point + Vector3.right, 2);
         }
-        if (GetCell(point + Vector3.down) <= 0) {
+        if (GetCell(point + Vector3.down) < 0) {
             SetCell(point + Vector3.down, 3);
         }
-        if (GetCell(point + Vector3.up) <= 0) {
+        if (GetCell(point + Vector3.up) < 0) {
             SetCell(point + Vector3.up, 4);
         }
-        if (GetCell(point + Vector3.back) <= 0) {
+        if (GetCell(point + Vector3.back) < 0) {
             SetCell(point + Vector3.back, 5);
         }
-        if (GetCell(point + Vector3.forward) <= 0) {
+        if (GetCell(point + Vector3.forward) < 0) {
             SetCell(point + Vector3.forward, 6);
         }
     }
