@@ -86,7 +86,7 @@ namespace UnityEngine {
 			Input.held.Clear(); Input.down.Clear(); Input.up.Clear(); Input.axes.Clear(); Input.mousePosition = Vector3.zero;
 			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1; fixedTime = 0; frameCount = 0; building = 0;
 			Physics.gravity = new Vector3(0, -9.81f, 0);
-			Application.pendingLevel = null; Application.loadedLevel = 0; Application.loadedLevelName = "";
+			Application.pendingLevel = null; Application.loadedLevel = 0; Application.loadedLevelName = ""; Application.platform = RuntimePlatform.LinuxPlayer;
 			quitRequested = hasQuit = false; click = null;
 			MediaState.Reset();
 		}
