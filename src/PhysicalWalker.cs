@@ -683,7 +683,7 @@ public class PhysicalWalker : UnityBehaviour
     void OnGravityChanged(Vector3 gravity)
     {
         grounded = false;
-        gravityVector = gravity;
+        gravityVector = gravity.normalized;
         rotationControl.alignSpeed = Mathf.Clamp((1f / RayCastDistance()) * rotationControl.alignMultiplier, rotationControl.alignSpeedMin, rotationControl.alignSpeedMax);
     }
 
@@ -752,7 +752,7 @@ public class PhysicalWalker : UnityBehaviour
             }
         }
 
-        velocity = newVelocity * Time.deltaTime;
+        velocity = newVelocity;
         return velocity;
     }
 
