@@ -101,6 +101,7 @@ public static class Level {
 		camera.tag = "MainCamera";
 		camera.transform.parent = player.transform;
 		camera.transform.localPosition = new Vector3(0, 0.65f, 0);
+		camera.GetComponent<ShakeObject>().UpdateFrame = 0;
 
 		GameObject gun = new GameObject("GravityGun", typeof(MeshRenderer));
 		gun.transform.parent = camera.transform;

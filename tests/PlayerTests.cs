@@ -92,8 +92,6 @@ public class PlayerTests : EngineTest {
 	[Fact]
 	public void WalkingBobsTheCameraAndEachStepPlaysTheGroundsFootstep() {
 		Spawn();
-		// The camera's control behaviour, a ShakeObject of no range, would reset the bob every frame.
-		player.transform.FindChild("Main Camera").GetComponent<ShakeObject>().UpdateFrame = 0;
 		Listener listener = player.AddComponent<Listener>();
 		PhysicMaterial stone = new PhysicMaterial();
 		floor.collider.sharedMaterial = stone;
