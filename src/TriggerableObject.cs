@@ -22,6 +22,9 @@ public class TriggerableObject : UnityBehaviour {
 
 	private void OnTriggerExit (Collider other) {
 		if(!playerOnly || (playerOnly && other.tag == "Player")) {
+			if (triggerOnce && triggered)
+				return ;
+			
 			OnExit (other);
 			// Set on exit, not enter, so a triggerOnce zone still completes its first enter and
 			// exit pair.
