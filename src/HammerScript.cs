@@ -180,6 +180,7 @@ public class HammerScript : MonoBehaviour, IGravityListener {
 		  hammerListeners.Send(this);
 		}
 		
+		transform.position = next;
 		hammered = true;
 		moveDistance = 0;
 		StopCoroutine("UpdateCoroutine");

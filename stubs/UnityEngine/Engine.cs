@@ -438,8 +438,9 @@ namespace UnityEngine {
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName) {
 			Coroutine co = new Coroutine { owner = owner, methodName = methodName };
 			co.stack.Push(routine);
+			coroutines.Add(co);
 			Advance(co);
-			if (!co.done) coroutines.Add(co);
+			if (co.done) coroutines.Remove(co);
 			return co;
 		}
 
