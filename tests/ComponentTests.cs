@@ -170,7 +170,7 @@ public class ComponentTests : EngineTest {
 		List<Engine.Control> drawn = Engine.drawn;
 		Assert.Equal(new[] { "Label", "Label", "Button" }, drawn.ConvertAll(c => c.kind));
 		Assert.StartsWith("iTween works", drawn[1].text);
-		Engine.ClickGUI(drawn[2].rect.center.x, drawn[2].rect.center.y);
+		Engine.ClickGUI(drawn[2].rect.x + 1, drawn[2].rect.y + 1);
 		Engine.Frame();
 		Assert.Equal(new[] { "OpenURL: http://itween.pixelplacement.com" }, Engine.log);
 	}
