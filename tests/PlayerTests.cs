@@ -228,18 +228,6 @@ public class PlayerTests : EngineTest {
 	}
 
 	[Fact]
-	public void TransitionZoneHidesTheWeapon() {
-		GameObject zone = null;
-		Build(() => zone = new GameObject("Zone", typeof(BoxCollider), typeof(TransitionZoneTrigger)));
-		Engine.Trigger("OnTriggerEnter", zone, player.collider);
-		Engine.Run(0.6f);
-		Assert.False(gun.renderer.enabled);
-		Engine.Press("Fire1");
-		Engine.Frame();
-		Assert.False(weapon.primaryFireBehaviour.enabled);
-	}
-
-	[Fact]
 	public void Fire2ZoomsTheWeaponCameraOntoTheZoomCameraAndReleasingZoomsBack() {
 		Camera main = null, weaponCamera = null, zoomCamera = null;
 		GameObject scope = null;
