@@ -23,7 +23,7 @@ public class UnityBehaviour : MonoBehaviour {
 	public Object[] FindObjectsOfInterface(string interfaceName) {
 		List<Object> found = new List<Object>();
 		foreach (MonoBehaviour behaviour in FindObjectsOfType(typeof(MonoBehaviour))) {
-			if (behaviour.enabled && behaviour.gameObject.active && behaviour.GetType().GetInterface(interfaceName) != null)
+			if (behaviour.enabled && behaviour.GetType().GetInterface(interfaceName) != null)
 				found.Add(behaviour);
 		}
 		return found.ToArray();

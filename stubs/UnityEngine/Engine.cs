@@ -173,7 +173,7 @@ namespace UnityEngine {
 			RunInvokes();
 			ForEachBehaviour(b => Call(b, "LateUpdate"));
 			controls.Clear();
-			ForEachBehaviour(b => { if (Find(b.GetType(), "OnGUI", new object[0]) != null) { GUILayout.BeginFrame(); Call(b, "OnGUI"); } });
+			ForEachBehaviour(b => { GUILayout.BeginFrame(); Call(b, "OnGUI"); });
 			click = null;
 			Input.down.Clear(); Input.up.Clear();
 			foreach (KeyValuePair<Object, float> d in timedDestroys.ToArray())
@@ -214,17 +214,12 @@ namespace UnityEngine {
 
 		internal static void ActiveChanged(GameObject go) {
 			if (go.prefab || go.destroyed) return;
-			if (go.m_Active) {
-				List<Component> asleep = go.components.FindAll(c => c is MonoBehaviour && !((Behaviour)c).awoken);
-				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour && ((Behaviour)c).awoken && ((Behaviour)c).enabled) Call(c, "OnEnable");
-				if (building > 0) pending.AddRange(asleep); else Wake(asleep);
-			}
-			else {
-				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour && ((Behaviour)c).awoken && ((Behaviour)c).enabled) Call(c, "OnDisable");
-				coroutines.RemoveAll(co => co.owner.gameObject == go);
-			}
+			List<Component> asleep = go.components.FindAll(c => c is MonoBehaviour && !((Behaviour)c).awoken);
+			foreach (Component c in go.components.ToArray())
+				if (c is MonoBehaviour && ((Behaviour)c).awoken && ((Behaviour)c).enabled) Call(c, go.m_Active ? "OnEnable" : "OnDisable");
+			if (!go.m_Active) coroutines.RemoveAll(co => co.owner.gameObject == go);
+			else if (building > 0) pending.AddRange(asleep);
+			else Wake(asleep);
 		}
 
 		internal static void Destroy(Object obj) {

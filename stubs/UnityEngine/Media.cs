@@ -125,8 +125,6 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		bool playing, paused;
 		readonly List<float> shots = new List<float>();
-		internal AudioClip lastOneShot;
-		internal int oneShots;
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
@@ -150,8 +148,6 @@ namespace UnityEngine {
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 		public void PlayOneShot(AudioClip clip, float volumeScale) {
 			if (clip == null) return;
-			lastOneShot = clip;
-			oneShots++;
 			shots.Add(clip.length);
 		}
 
@@ -324,7 +320,7 @@ namespace UnityEngine {
 
 	public static class GUI {
 		internal static bool Record(string kind, Rect position, string text) {
-			if (Engine.controls != null) Engine.controls.Add(new Engine.Control { kind = kind, text = text, rect = position });
+			Engine.controls.Add(new Engine.Control { kind = kind, text = text, rect = position });
 			return Engine.click.HasValue && position.Contains(Engine.click.Value);
 		}
 
