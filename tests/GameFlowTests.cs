@@ -3,10 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class GameFlowTests : EngineTest {
-	static void Same(Color expected, Color actual) {
-		Assert.True(expected == actual, "expected " + expected + ", got " + actual);
-	}
-
 	static void Scenes(params string[] names) {
 		Engine.SetScenes(names);
 		foreach (string name in names)
@@ -190,19 +186,19 @@ public class GameFlowTests : EngineTest {
 		Fader.FadeIn();
 		GUITexture fade = GameObject.Find("iTween Camera Fade").guiTexture;
 		Engine.Run(0.5f);
-		Same(new Color(0.5f, 0.5f, 0.5f, 0.5f), fade.color);
+		Near(new Color(0.5f, 0.5f, 0.5f, 0.5f), fade.color);
 		Engine.Run(0.5f);
 		Fader.FadeOut();
 		Engine.Run(1);
-		Same(new Color(0.5f, 0.5f, 0.5f, 0.5f), fade.color);
+		Near(new Color(0.5f, 0.5f, 0.5f, 0.5f), fade.color);
 		Fader.FadeFromTo(Color.red, Color.blue, 0.4f);
-		Same(Color.white, ((Texture2D)fade.texture).GetPixel(1, 1));
+		Near(Color.white, ((Texture2D)fade.texture).GetPixel(1, 1));
 		Engine.Run(0.2f);
-		Same(new Color(0.5f, 0, 0.5f, 1), fade.color);
+		Near(new Color(0.5f, 0, 0.5f, 1), fade.color);
 		Engine.Run(0.2f);
-		Same(Color.blue, fade.color);
+		Near(Color.blue, fade.color);
 		Fader.FadeIn();
-		Same(Color.black, ((Texture2D)fade.texture).GetPixel(0, 1));
+		Near(Color.black, ((Texture2D)fade.texture).GetPixel(0, 1));
 	}
 
 	[Fact]
@@ -217,11 +213,11 @@ public class GameFlowTests : EngineTest {
 		Fader.FadeOut(hud, 0.5f);
 		Fader.FadeIn(wall);
 		Engine.Run(0.5f);
-		Same(Color.red, hud.guiTexture.color);
-		Same(new Color(1, 1, 1, 0.5f), wall.renderer.material.color);
+		Near(Color.red, hud.guiTexture.color);
+		Near(new Color(1, 1, 1, 0.5f), wall.renderer.material.color);
 		Fader.FadeTo(wall, Color.green, 0.2f);
 		Engine.Run(0.5f);
-		Same(Color.green, wall.renderer.material.color);
+		Near(Color.green, wall.renderer.material.color);
 	}
 
 	[Fact]
@@ -239,8 +235,8 @@ public class GameFlowTests : EngineTest {
 		Engine.Run(0.48f);
 		Assert.NotEqual(Color.blue, other.guiTexture.color);
 		Engine.Frame();
-		Same(Color.red, fade.guiTexture.color);
-		Same(Color.blue, other.guiTexture.color);
+		Near(Color.red, fade.guiTexture.color);
+		Near(Color.blue, other.guiTexture.color);
 	}
 
 	[Fact]

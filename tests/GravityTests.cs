@@ -14,9 +14,7 @@ public class GravityTests : EngineTest {
 
 	static Sender SendTo(Probe probe) {
 		Sender sender = new Sender();
-		sender.receivers = new Receiver[] { new Receiver() };
-		sender.receivers[0].listener = probe;
-		sender.receivers[0].method = "Heard";
+		sender.receivers = new Receiver[] { R(probe, "Heard") };
 		return sender;
 	}
 

@@ -12,13 +12,6 @@ public abstract class ZoneTest : EngineTest {
 		void C() { got += "C"; }
 	}
 
-	protected static Receiver R(MonoBehaviour listener, string method) {
-		Receiver r = new Receiver();
-		r.listener = listener;
-		r.method = method;
-		return r;
-	}
-
 	protected static Listener L(GameObject target, string method) {
 		Listener l = new Listener();
 		l.target = target;
