@@ -24,10 +24,10 @@ public class CircuitController : MonoBehaviour {
         int numberPrev = GetHubNumber(hub) - 1;
         int numberNext = GetHubNumber(hub) + 1;
 
-        // The first hub can toggle only while the second is off; any later hub only while the one
-        // before it is on.
+        // The first hub can toggle only while the second is off, the last only while the one before
+        // it is on, and a middle hub only while the one before is on and the next is off.
         if ((numberPrev < 0 && !hubs[numberNext].isOn) ||
-            (numberPrev >= 0 &&         hubs[numberPrev].isOn) ||
+            (numberNext >= hubs.Length && hubs[numberPrev].isOn) ||
             (numberPrev >= 0 &&         hubs[numberPrev].isOn && !hubs[numberNext].isOn)
             ) {
             // Only the last hub sets connected, and it gets the opposite of the hub's state before

@@ -17,8 +17,6 @@ public class FadeScript : MonoBehaviour {
             iTween.Stop(gameObject);
         }
         iTween.ColorTo(gameObject, colorFinish, time);
-        
-        // Listeners are called after the set time even if another fade replaced this one.
         yield return new WaitForSeconds(time);
         foreach (Listener l in fadeins) 
             l.Call();
@@ -35,10 +33,12 @@ public class FadeScript : MonoBehaviour {
     }
     
     public void FadeIn(float time) {
+        StopAllCoroutines();
         StartCoroutine("DoFadeIn", time);
     }
 
     public void FadeOut(float time) {
+        StopAllCoroutines();
         StartCoroutine("DoFadeOut", time);
     }
 

@@ -41,12 +41,10 @@ public class Game : Singleton<Game>
 		{
 			return _pause;
 		}
-		// The coroutine runs up to its first yield before _pause is assigned, so "Pause" listeners
-		// still read the old value.
 		set 
 		{
-			Instance.StartCoroutine("Pause", value);
 			_pause = value;
+			Instance.StartCoroutine("Pause", value);
 		}
 	}
 	
@@ -111,9 +109,9 @@ public class Game : Singleton<Game>
 				source.Play();
 			}
 			
-			// The lists are rebuilt from scratch on every pause.
-			animationComponents = null;
-			audioSourceComponents = null;
+			// The lists are emptied once restored, so a second unpause restores nothing.
+			animationComponents.Clear();
+			audioSourceComponents.Clear();
 		}
 	}
 	
@@ -126,9 +124,7 @@ public class Game : Singleton<Game>
 
 	public static void LockPlayer(bool doLock)
 	{
-		// This reads _player directly, not the lookup, so a player must already have been set or
-		// found.
-		_player.GetComponent<PlayerInputController>().PlayerLock(doLock);
+		player.GetComponent<PlayerInputController>().PlayerLock(doLock);
 	} 
 	
 	#region Loading procedures

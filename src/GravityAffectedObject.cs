@@ -14,9 +14,9 @@ public class GravityAffectedObject : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-       	// SetMinMax expects min <= max on every axis, so negative limit components give a
-       	// malformed box.
-       	limitBox.SetMinMax(transform.position, transform.position + limit);
+       	// Min and Max let limit have negative components and still give a valid box.
+       	limitBox.SetMinMax(Vector3.Min(transform.position, transform.position + limit),
+       	                   Vector3.Max(transform.position, transform.position + limit));
 	}
 	
 	void OnDrawGizmosSelected () {
@@ -26,8 +26,9 @@ public class GravityAffectedObject : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	    // Once the object leaves the box it stops for good, since nothing moves it back in.
+	    // Each new position is clamped into the box, so the object stays in it.
 	    if(!limitBox.Contains(transform.position))return;
 	    transform.Translate(Physics.gravity * Time.deltaTime * speed);
+	    transform.position = Vector3.Max(limitBox.min, Vector3.Min(limitBox.max, transform.position));
 	}
 }

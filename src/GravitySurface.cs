@@ -19,7 +19,9 @@ public class GravitySurface : MonoBehaviour {
 
     void Start() {
         Switch(isOn);
+    }
 
+    void OnEnable() {
         // The static list is what lets ProcessSurfaces reach every surface.
         ArrayOps.Add(ref surfaces, this);
     }
@@ -39,16 +41,16 @@ public class GravitySurface : MonoBehaviour {
     } 
         
     public void Switch(bool enable) {
-        // Switching on turns on lightSource and switching off turns off glowProjector; the other
-        // one is left as it was.
         if (enable) {            
             if (useMaterials) renderer.material = glowMaterial;
+            if (glowProjector != null) glowProjector.active = true;
             if (lightSource != null) lightSource.active = true;
             isOn = true;
         }
         else {            
             if (useMaterials) renderer.material = defaultMaterial;
             if (glowProjector != null) glowProjector.active = false;
+            if (lightSource != null) lightSource.active = false;
             isOn = false;            
         }
     }        

@@ -48,7 +48,7 @@ public class HammerScript : MonoBehaviour, IGravityListener {
 	}
 	
 	void Update() {
-		if(Game.pause) return;
+		if(Game.pause || !useUpdate) return;
 
 		Vector3 nextPosition = GetNextFramePosition();
     	// A step that would leave the box is clamped to its edge in OnHammer instead of being
@@ -101,6 +101,7 @@ public class HammerScript : MonoBehaviour, IGravityListener {
 		hammered = false;
 	    
 	    if(! useUpdate){
+			StopCoroutine("UpdateCoroutine");
 			StartCoroutine("UpdateCoroutine"); 
 		} else {
 			enabled = true;
@@ -171,9 +172,7 @@ public class HammerScript : MonoBehaviour, IGravityListener {
 		next.x = Mathf.Clamp(next.x, box.min.x, box.max.x);
 		next.y = Mathf.Clamp(next.y, box.min.y, box.max.y);
 		next.z = Mathf.Clamp(next.z, box.min.z, box.max.z);
-		// The clamped step is recomputed so the listener check sees the real remaining movement.
-		frameVelocity = next - transform.position;
-		
+
 		// Listeners are told only for a real strike: still moving and more than one unit
 		// travelled, e.g. 0.5 units does not count.
 		if(frameVelocity.magnitude > 0.001F && moveDistance > 1.0F){

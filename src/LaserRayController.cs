@@ -67,13 +67,12 @@ public class LaserRayController : MonoBehaviour {
 		foreach(Transform t in rays){
 			t.GetComponent<LineRenderer>().enabled = show;
 		
-			// A muzzle with children is expected to have at least two; GetChild(1) runs whenever
-			// any child exists.
+			// A muzzle may have no child, one, or two; each is reached only when it exists.
 			if(t.GetChildCount() > 0 ){
 				if(t.GetChild(0) != null){
 				    t.GetChild(0).gameObject.active = show;
 				}
-				if(t.GetChild(1) != null){
+				if(t.GetChildCount() > 1 && t.GetChild(1) != null){
 				    t.GetChild(1).gameObject.active = show;
 				}
 		    }
@@ -122,7 +121,7 @@ public class LaserRayController : MonoBehaviour {
 			if(t.GetChildCount() > 0){
 			  	if(t.GetChild(0) != null)
 			  		t.GetChild(0).position = t.position;
-			  	if(t.GetChild(1) != null)
+			  	if(t.GetChildCount() > 1 && t.GetChild(1) != null)
 			  		t.GetChild(1).position = position;
 		  	}
 		}

@@ -442,6 +442,10 @@ public class PhysicalWalker : UnityBehaviour
             Vector3 vel = newVelocity - movementControl.velocity;
             rigidbody.AddForce(vel, ForceMode.VelocityChange);
         }
+        else
+        {
+            movementControl.velocity = rigidbody.velocity;
+        }
 
         HandleGravity();
 
@@ -566,7 +570,7 @@ public class PhysicalWalker : UnityBehaviour
 
     void HandleRun()
     {
-        if (inputVelocity.x < 0.1f)
+        if (Mathf.Abs(inputVelocity.x) < 0.1f)
         {
             cameraObject.camera.fov = Mathf.Lerp(60.0f, 55.0f, movementControl.runProcessValue);
         }
@@ -737,11 +741,11 @@ public class PhysicalWalker : UnityBehaviour
 
                 if (wallnormal == Vector3.zero)
                 {
-                    jumpingControl.jumpDir = Vector3.Lerp(-Physics.gravity, groundNormal, jumpingControl.perpAmount);
+                    jumpingControl.jumpDir = Vector3.Lerp(-gravityVector, groundNormal, jumpingControl.perpAmount);
                 }
                 else
                 {
-                    jumpingControl.jumpDir = -Physics.gravity;
+                    jumpingControl.jumpDir = -gravityVector;
                 }
                 newVelocity = jumpingControl.jumpDir * CalculateJumpVerticalSpeed(jumpingControl.baseHeight);
                 SendMessage("OnJump", SendMessageOptions.DontRequireReceiver);

@@ -25,11 +25,11 @@ public class ScreenFader : MonoBehaviour
 		}
 		
 		// Lerp the colour of the texture between itself and the targetColour.
-		if(timeLeft >= 1f)
+		if(timeLeft >= TimeToFade)
 			fading = false;
 		
-		// The fade stops once timeLeft reaches 1 second, whatever TimeToFade is. Each frame lerps
-		// from the current colour, so the fade eases out.
+		// The fade stops once timeLeft reaches TimeToFade. Each frame lerps from the current
+		// colour, so the fade eases out.
 		if(fading)
 		{
 			guiTexture.color = Color.Lerp(guiTexture.color, targetColor, timeLeft / TimeToFade);

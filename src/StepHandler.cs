@@ -29,9 +29,9 @@ public class StepHandler : MonoBehaviour
 		}
 		
 		RaycastHit hit = new RaycastHit();
-		// When the downward ray hits something, that ground's material replaces the one remembered
-		// from the last collision.
-		Physics.Raycast(transform.position, Vector3.down, out hit);
+		// When the ray along gravity hits something, that ground's material replaces the one
+		// remembered from the last collision.
+		Physics.Raycast(transform.position, Physics.gravity, out hit);
 		if(hit.collider != null)
 			material = hit.collider.sharedMaterial;
 		

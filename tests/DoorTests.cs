@@ -156,13 +156,13 @@ public class DoorTests : ZoneTest {
 	public void ShootingTheCircuitHubsInOrderTurnsTheTeleportOn() {
 		Teleport from = null, to = null;
 		GameObject player = null;
-		CircuitHubController[] hubs = new CircuitHubController[2];
+		CircuitHubController[] hubs = new CircuitHubController[3];
 		Engine.Build(() => {
 			from = Pad("From", Vector3.zero, true);
 			to = Pad("To", new Vector3(10, 0, 0), true);
 			from.TeleportTo = to;
 			CircuitController circuit = new GameObject("Circuit", typeof(CircuitController)).GetComponent<CircuitController>();
-			for (int i = 0; i < 2; i++) {
+			for (int i = 0; i < 3; i++) {
 				hubs[i] = new GameObject("Hub", typeof(MeshRenderer), typeof(CircuitHubController)).GetComponent<CircuitHubController>();
 				hubs[i].materialOn = Level.Material("hub on");
 			}
@@ -175,10 +175,10 @@ public class DoorTests : ZoneTest {
 		Enter(from, player);
 		Engine.Run(1);
 		Near(Vector3.zero, player.transform.position);
-		foreach (int i in new int[] { 1, 0, 1 })
+		foreach (int i in new int[] { 2, 0, 1, 2, 1, 0 })
 			hubs[i].SendMessage("OnHit", new HitInfo(null, Vector3.zero, Vector3.up));
-		Assert.True(hubs[0].isOn && hubs[1].isOn);
-		Assert.Equal(hubs[1].materialOn, hubs[1].renderer.material);
+		Assert.True(hubs[0].isOn && hubs[1].isOn && hubs[2].isOn);
+		Assert.Equal(hubs[2].materialOn, hubs[2].renderer.material);
 		Assert.True(to.isOn);
 		Assert.Equal(to.materialOn, to.renderer.material);
 		Enter(from, player);

@@ -24,9 +24,9 @@ public class GameFlowTests : EngineTest {
 			quiet.clip = Engine.Sound("hum", 10);
 		});
 		Engine.Frame();
-		int pauses = 0;
-		Callback heard = () => pauses++;
-		Messenger.AddListener("Pause", heard);
+		string heard = "";
+		Callback listener = () => heard += Game.pause + " ";
+		Messenger.AddListener("Pause", listener);
 		Game.Pause();
 		Engine.Frame();
 		Assert.True(Game.pause);
@@ -34,14 +34,17 @@ public class GameFlowTests : EngineTest {
 		Assert.False(Screen.lockCursor);
 		Assert.False(door.enabled || lift.enabled || music.isPlaying);
 		Game.Unpause();
-		Messenger.RemoveListener("Pause", heard);
-		Assert.Equal(2, pauses);
+		Messenger.RemoveListener("Pause", listener);
+		Assert.Equal("True False ", heard);
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Screen.lockCursor);
 		Assert.False(door.enabled || music.isPlaying);
 		Engine.Frame();
 		Assert.True(door.enabled && music.isPlaying);
 		Assert.False(lift.enabled || quiet.isPlaying);
+		Game.Unpause();
+		Engine.Frame();
+		Assert.True(door.enabled && music.isPlaying);
 	}
 
 	[Fact]
@@ -237,6 +240,14 @@ public class GameFlowTests : EngineTest {
 		Engine.Frame();
 		Near(Color.red, fade.guiTexture.color);
 		Near(Color.blue, other.guiTexture.color);
+
+		other.ToStart();
+		fade.FadeIn(0.5f);
+		Engine.Run(0.1f);
+		fade.FadeOut(0.2f);
+		Engine.Run(0.5f);
+		Near(fade.colorStart, fade.guiTexture.color);
+		Near(other.colorStart, other.guiTexture.color);
 	}
 
 	[Fact]
@@ -245,12 +256,13 @@ public class GameFlowTests : EngineTest {
 		Engine.Build(() => {
 			texture = new GameObject("Screen", typeof(GUITexture), typeof(ScreenFader)).guiTexture;
 			texture.color = Color.clear;
+			texture.GetComponent<ScreenFader>().TimeToFade = 20;
 		});
 		Engine.Tap(KeyCode.Keypad4);
-		Engine.Run(1.1f);
+		Engine.Run(20.1f);
 		Assert.Equal(0.6f, texture.color.a, 3);
 		Engine.Tap(KeyCode.Keypad6);
-		Engine.Run(1.1f);
+		Engine.Run(20.1f);
 		Assert.Equal(0f, texture.color.a, 3);
 	}
 

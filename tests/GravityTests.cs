@@ -55,7 +55,9 @@ public class GravityTests : EngineTest {
 	public void GravityGunShotTurnsGravityTowardTheHitSurfaceOnlyWhenShown() {
 		GameObject floor = null, wall = null, pillar = null;
 		Engine.Build(() => {
-			Level.Spawn(Level.Player(), Vector3.zero);
+			GameObject prefab = Level.Player();
+			new GameObject("Flare").transform.parent = Weapon.FindTransform(prefab.transform, "Muzzle");
+			Level.Spawn(prefab, Vector3.zero);
 			floor = Level.Surface("Floor_down", new Vector3(0, -0.5f, 0), new Vector3(20, 1, 20));
 			wall = Level.Surface("Wall_left", new Vector3(-5.5f, 5, 0), new Vector3(1, 10, 20));
 			pillar = Level.Surface("Pillar_left", new Vector3(5, 5, 5), new Vector3(1, 10, 1));
@@ -78,7 +80,7 @@ public class GravityTests : EngineTest {
 		Level.Run(player, floor, 1);
 		Engine.Press("Fire1");
 		Level.Run(player, floor, 0.06f);
-		Assert.True(laser.enabled);
+		Assert.True(laser.enabled && GameObject.Find("Flare") != null);
 		Near(new Vector3(-9.8f, 0, 0), Physics.gravity);
 		Glows(true, wall);
 		Glows(true, pillar);
@@ -138,24 +140,32 @@ public class GravityTests : EngineTest {
 
 		Physics.gravity = Vector3.up;
 		Messenger.Invoke("OnGravityChanged");
+		Messenger.Invoke("OnGravityChanged");
 		Engine.Run(0.5f);
-		Assert.True(hammer.transform.position.y > 0.4f);
+		Assert.InRange(hammer.transform.position.y, 0.5f, 0.55f);
 	}
 
 	[Fact]
 	public void DefaultGravityMessageResetsGravityAndTheDownSurfacesGlow() {
 		GameObject floor = null, roof = null, wall = null, game = null;
 		Gravity listener = null;
+		GravitySurface glow = null;
 		Engine.Build(() => {
 			game = new GameObject("SystemObject", typeof(Game));
 			listener = new GameObject("Gravity", typeof(Gravity)).GetComponent<Gravity>();
 			floor = Level.Surface("Floor_down", new Vector3(0, -0.5f, 0), new Vector3(20, 1, 20));
 			roof = Level.Surface("Roof_down", new Vector3(0, 10.5f, 0), new Vector3(20, 1, 20));
 			wall = Level.Surface("Wall_left", new Vector3(-5.5f, 5, 0), new Vector3(1, 10, 20));
+			glow = wall.GetComponent<GravitySurface>();
+			glow.glowProjector = new GameObject("Projector");
+			glow.lightSource = new GameObject("Light");
 		});
 		Engine.Frame();
+		roof.active = false;
+		roof.active = true;
 		wall.SendMessage("OnHit", new HitInfo(null, new Vector3(-5, 1, 0), Vector3.right));
 		Glows(true, wall);
+		Assert.True(glow.glowProjector.active && glow.lightSource.active);
 
 		game.SendMessage("DefaultGravity");
 		Near(new Vector3(0, -9.8f, 0), Physics.gravity);
@@ -163,6 +173,7 @@ public class GravityTests : EngineTest {
 		Glows(true, floor);
 		Glows(true, roof);
 		Glows(false, wall);
+		Assert.False(glow.glowProjector.active || glow.lightSource.active);
 	}
 
 	[Fact]
@@ -182,7 +193,7 @@ public class GravityTests : EngineTest {
 			mover.LimitMax.position = new Vector3(2, 2, 0);
 			GravityAffectedObject affected = new GameObject("Affected", typeof(GravityAffectedObject)).GetComponent<GravityAffectedObject>();
 			affected.speed = 1;
-			affected.limit = new Vector3(0, 2, 0);
+			affected.limit = new Vector3(-1, 2, 0);
 			affected.transform.position = new Vector3(4, 0, 0);
 			FloatingPlatform platform = new GameObject("Platform", typeof(FloatingPlatform)).GetComponent<FloatingPlatform>();
 			platform.speed = 1;
@@ -200,29 +211,32 @@ public class GravityTests : EngineTest {
 		Engine.Run(3);
 		Assert.Equal(2, movers[0].position.y, 3);
 		Assert.Equal(2, movers[1].position.y, 3);
-		Assert.InRange(movers[2].position.y, 2, 2.021f);
+		Assert.Equal(2, movers[2].position.y, 3);
 		Assert.InRange(movers[3].position.y, 1.97f, 2.03f);
 	}
 
 	[Fact]
-	public void HammerFallsToItsBoxEdgeAndTellsOnceAFall() {
-		HammerScript hammer = null;
+	public void HammerFallsToItsBoxEdgeOrStopsAtAColliderAndTellsOnceAFall() {
+		HammerScript[] hammers = new HammerScript[2];
 		Probe listener = null, anvil = null;
 		Engine.Build(() => {
 			listener = NewProbe("Listener");
 			anvil = NewProbe("Anvil");
 			anvil.gameObject.AddComponent<BoxCollider>().transform.position = new Vector3(0, 0.5f, 0);
-			hammer = new GameObject("Hammer", typeof(BoxCollider), typeof(HammerScript)).GetComponent<HammerScript>();
-			hammer.transform.position = new Vector3(0, 3, 0);
-			hammer.limit = new Vector3(0, -2.5f, 0);
-			hammer.speed = 2;
-			hammer.useUpdate = true;
-			hammer.collidersToTrack = new Collider[] { anvil.collider };
-			hammer.hammerListeners = SendTo(listener);
+			for (int i = 0; i < 2; i++) {
+				hammers[i] = new GameObject("Hammer", typeof(BoxCollider), typeof(HammerScript)).GetComponent<HammerScript>();
+				hammers[i].transform.position = new Vector3(0, 3, 0);
+				hammers[i].limit = new Vector3(0, -2, 0);
+				hammers[i].speed = 2;
+				hammers[i].useUpdate = i == 0;
+				hammers[i].collidersToTrack = new Collider[] { anvil.collider };
+				hammers[i].hammerListeners = SendTo(listener);
+			}
 		});
 		Engine.Run(2);
-		Assert.Equal(0.5f, hammer.transform.position.y, 4);
-		Assert.Single(listener.heard);
+		Assert.Equal(1, hammers[0].transform.position.y, 4);
+		Assert.InRange(hammers[1].transform.position.y, 1.45f, 1.5f);
+		Assert.Equal(2, listener.heard.Count);
 		Assert.InRange((float)anvil.heard[0], 1.4f, 1.6f);
 	}
 

@@ -59,10 +59,17 @@ public class PlayerTests : EngineTest {
 	[Fact]
 	public void RunLowersTheFovAndRaisesTheSpeedAndCrouchLowersTheCapsuleAndSpeed() {
 		Spawn();
-		Engine.SetAxis("Vertical", 1);
+		Camera camera = player.transform.FindChild("Main Camera").camera;
 		Engine.Press("Run");
+		foreach (float strafe in new[] { -1f, 1f }) {
+			Engine.SetAxis("Horizontal", strafe);
+			Level.Run(player, floor, 0.5f);
+			Assert.Equal(60, camera.fov);
+		}
+		Engine.SetAxis("Horizontal", 0);
+		Engine.SetAxis("Vertical", 1);
 		Level.Run(player, floor, 2);
-		Assert.InRange(player.transform.FindChild("Main Camera").camera.fov, 55, 55.1f);
+		Assert.InRange(camera.fov, 55, 55.1f);
 		Assert.InRange(player.GetComponent<PhysicalWalker>().movementControl.movementModifier, 1.99f, 2);
 		Assert.InRange(player.rigidbody.velocity.z, 1.99f, 2);
 		Engine.Release("Run");
@@ -73,31 +80,42 @@ public class PlayerTests : EngineTest {
 	}
 
 	[Fact]
-	public void JumpLeavesTheGroundToItsBaseHeightAndSendsOnJump() {
-		Spawn();
-		Listener listener = player.AddComponent<Listener>();
-		Engine.Press("Jump");
-		Level.Run(player, floor, 0.04f);
-		Engine.Release("Jump");
-		float top = 0;
-		for (int i = 0; i < 40; i++) {
-			Engine.Frame();
-			top = Mathf.Max(top, player.transform.position.y);
+	public void JumpInTheOpenOrBesideAWallLeavesTheGroundToItsBaseHeightAndSendsOnJump() {
+		foreach (bool besideWall in new[] { false, true }) {
+			Engine.Reset();
+			Spawn();
+			player.GetComponent<PhysicalWalker>().jumpingControl.perpAmount = 0;
+			GameObject wall = Level.Box("Wall", new Vector3(-1, 1, 0), new Vector3(1, 4, 4));
+			Listener listener = player.AddComponent<Listener>();
+			Engine.Press("Jump");
+			for (int i = 0; i < 2; i++) {
+				Engine.Collide("OnCollisionStay", player, floor.collider, player.transform.position - Vector3.up, Vector3.up);
+				if (besideWall) Engine.Collide("OnCollisionStay", player, wall.collider, player.transform.position + Vector3.left * 0.5f, Vector3.right);
+				Engine.Frame();
+			}
+			Engine.Release("Jump");
+			float top = 0;
+			for (int i = 0; i < 40; i++) {
+				Engine.Frame();
+				top = Mathf.Max(top, player.transform.position.y);
+			}
+			Assert.Equal(1, listener.jumps);
+			Assert.False(player.GetComponent<PhysicalWalker>().isGrounded);
+			Assert.InRange(top, 1.9f, 2.1f);
 		}
-		Assert.Equal(1, listener.jumps);
-		Assert.False(player.GetComponent<PhysicalWalker>().isGrounded);
-		Assert.InRange(top, 1.9f, 2.1f);
 	}
 
 	[Fact]
-	public void WalkingBobsTheCameraAndEachStepPlaysTheGroundsFootstep() {
+	public void WalkingBobsTheCameraAndEachStepOrLandingPlaysTheGroundsFootstep() {
 		Spawn();
 		Listener listener = player.AddComponent<Listener>();
-		PhysicMaterial stone = new PhysicMaterial();
+		PhysicMaterial stone = new PhysicMaterial(), wood = new PhysicMaterial();
 		floor.collider.sharedMaterial = stone;
+		GameObject wall = Level.Box("Wall", new Vector3(-3, 5, 0), new Vector3(1, 10, 20));
+		wall.collider.sharedMaterial = wood;
 		player.AddComponent<AudioSource>();
 		player.AddComponent<StepHandler>().materials = new MaterialImpact[] {
-			new MaterialImpact { physicMaterial = new PhysicMaterial(), playerFootstepSounds = Engine.Sound("wood", 5) },
+			new MaterialImpact { physicMaterial = wood, playerFootstepSounds = Engine.Sound("wood", 5) },
 			new MaterialImpact { physicMaterial = stone, playerFootstepSounds = Engine.Sound("stone", 0.03f) } };
 		Transform camera = player.transform.FindChild("Main Camera");
 		Engine.SetAxis("Vertical", 1);
@@ -111,6 +129,14 @@ public class PlayerTests : EngineTest {
 		}
 		Assert.True(high - low > 1.5f, "bob " + low + ".." + high);
 		Assert.Equal(3, listener.steps);
+
+		Engine.SetAxis("Vertical", 0);
+		Physics.gravity = new Vector3(-9.8f, 0, 0);
+		Messenger.Invoke("OnGravityChanged");
+		Engine.Run(0.47f);
+		Engine.Collide("OnCollisionEnter", player, wall.collider, player.transform.position + Vector3.left, Vector3.right);
+		Engine.Run(0.1f);
+		Assert.True(player.audio.isPlaying);
 	}
 
 	[Fact]
@@ -182,6 +208,8 @@ public class PlayerTests : EngineTest {
 		Near(new Vector3(3, 0, 4), player.transform.position);
 		Assert.Single(Object.FindObjectsOfType(typeof(PlayerLogic)));
 		Assert.False(Locked());
+		Game.LockPlayer(true);
+		Assert.True(Locked());
 	}
 
 	[Fact]
