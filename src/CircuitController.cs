@@ -24,9 +24,9 @@ public class CircuitController : MonoBehaviour {
         int numberPrev = GetHubNumber(hub) - 1;
         int numberNext = GetHubNumber(hub) + 1;
 
-        // The first hub can toggle only while the second is off, the last only while the one before
-        // it is on, and a middle hub only while the one before is on and the next is off.
-        if ((numberPrev < 0 && !hubs[numberNext].isOn) ||
+        // The first hub can toggle only while the second (if any) is off, the last only while the one
+        // before it is on, and a middle hub only while the one before is on and the next is off.
+        if ((numberPrev < 0 && (numberNext >= hubs.Length || !hubs[numberNext].isOn)) ||
             (numberNext >= hubs.Length && hubs[numberPrev].isOn) ||
             (numberPrev >= 0 &&         hubs[numberPrev].isOn && !hubs[numberNext].isOn)
             ) {

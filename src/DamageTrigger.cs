@@ -23,9 +23,13 @@ public class DamageTrigger : TriggerableObject {
 	private FogSettings	currentFog		= new FogSettings ();
 	
 	/// <summary>
-	/// The current fog is saved first so that OnExit can restore it.
+	/// The current fog is saved first so that OnExit can restore it; while the player is inside,
+	/// another collider entering or leaving changes nothing.
 	/// </summary>
 	protected override void OnEnter (Collider other) {
+		if (health != null)
+			return ;
+		
 		SaveFogSettings ();
 		SetFogSettings (triggerFog);
 		
@@ -37,6 +41,9 @@ public class DamageTrigger : TriggerableObject {
 	}
 
 	protected override void OnExit (Collider other) {
+		if (health != null && other.GetComponent<PlayerLogic> () != health)
+			return ;
+		
 		SetFogSettings (currentFog);
 		
 		health		= null;

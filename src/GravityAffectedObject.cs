@@ -26,8 +26,9 @@ public class GravityAffectedObject : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	    // Each new position is clamped into the box, so the object stays in it.
-	    if(!limitBox.Contains(transform.position))return;
+	    // Each new position is clamped into the box, so the object stays in it; in the editor it
+	    // stays put.
+	    if(!Application.isPlaying || !limitBox.Contains(transform.position))return;
 	    transform.Translate(Physics.gravity * Time.deltaTime * speed);
 	    transform.position = Vector3.Max(limitBox.min, Vector3.Min(limitBox.max, transform.position));
 	}

@@ -24,8 +24,12 @@ public class HeadBob : MonoBehaviour {
 	}
 
 	void OnEnable () {
-		// Re-reads the camera rest position when re-enabled.
+		// Re-reads the camera rest position when re-enabled; OnDisable put the camera back on it.
 		Awake ();
+	}
+
+	void OnDisable () {
+		cameraObject.localPosition = defaultPosition;
 	}
 
 	void Update () {

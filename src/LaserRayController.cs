@@ -44,9 +44,9 @@ public class LaserRayController : MonoBehaviour {
 	void Update () {
 		hit = ShotHandler.Hit(new Ray(raycastTransform.position, raycastTransform.forward));
 		
-		// A hit closer than distanceMin is drawn past the hit by distanceMin.
+		// A hit closer than distanceMin is drawn to distanceMin from the origin.
 		if(hit.distance < distanceMin){
-			SetEndPoint(hit.point + raycastTransform.forward * distanceMin);
+			SetEndPoint(raycastTransform.position + raycastTransform.forward * distanceMin);
 		} else if (hit.distance > distanceMax){
 			SetEndPoint(raycastTransform.position + raycastTransform.forward * distanceMax);
 		} else {

@@ -9,10 +9,13 @@ public class PlayerInputController : MonoBehaviour
         }
         set {
             _locked = value;
-            // Camera control stays enabled only while unlocked; the motor's input is zeroed so the
-            // walker stops instead of keeping the last input velocity.
+            // Camera control stays enabled only while unlocked; the motor's input is cleared as if
+            // nothing were held, so the walker stops instead of keeping the last input.
             cameraControl.enabled = !locked;
             motor.inputVelocity = Vector3.zero;
+            motor.inputJump = false;
+            motor.inputRun = false;
+            if (!crouchToggle) motor.inputCrouch = false;
         }
     }
     public bool crouchToggle = false;

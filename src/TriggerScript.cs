@@ -46,11 +46,10 @@ public class TriggerScript : MonoBehaviour {
 	void OnDrawGizmos () {
 		Gizmos.DrawIcon (transform.position, "trigger.tif");
 		
-		// Assumes the collider is a BoxCollider; any other collider type leaves bc null here.
-		if(collider == null)
-			return ;
-		
+		// Only a BoxCollider gets its outline drawn.
 		BoxCollider bc		= gameObject.GetComponent<BoxCollider>();
+		if(bc == null)
+			return ;
 		
 		Gizmos.color		= Color.magenta;
 		// Adds 0.05 to the size so the outline is not drawn inside the collider faces.

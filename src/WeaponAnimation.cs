@@ -49,6 +49,8 @@ public class WeaponAnimation : MonoBehaviour {
 	
 	public void ShowNow () {
 		graphics.enabled = true;
+		// As in Show, a pending hide end must not disable the graphics again.
+		CancelInvoke ("OnHidden");
 		Idle ();
 	}
 	

@@ -86,7 +86,8 @@ public class WeaponController : UnityBehaviour {
 					yield return new WaitForSeconds (delay.time);
 				}
 				
-				if(shot.IsInSync () || shot.time > 0) {
+				// A disable during the delay drops the shot.
+				if(enabled && (shot.IsInSync () || shot.time > 0)) {
 					OnShot ();
 					yield return new WaitForSeconds (shot.time);
 				}

@@ -153,21 +153,24 @@ public class DoorTests : ZoneTest {
 	}
 
 	[Fact]
-	public void ShootingTheCircuitHubsInOrderTurnsTheTeleportOn() {
+	public void ShootingTheCircuitHubsInOrderTurnsTheTeleportsOnAndASingleHubTogglesAlone() {
 		Teleport from = null, to = null;
 		GameObject player = null;
-		CircuitHubController[] hubs = new CircuitHubController[3];
+		CircuitHubController[] hubs = new CircuitHubController[4];
 		Engine.Build(() => {
 			from = Pad("From", Vector3.zero, true);
 			to = Pad("To", new Vector3(10, 0, 0), true);
 			from.TeleportTo = to;
 			CircuitController circuit = new GameObject("Circuit", typeof(CircuitController)).GetComponent<CircuitController>();
-			for (int i = 0; i < 3; i++) {
+			for (int i = 0; i < 4; i++) {
 				hubs[i] = new GameObject("Hub", typeof(MeshRenderer), typeof(CircuitHubController)).GetComponent<CircuitHubController>();
 				hubs[i].materialOn = Level.Material("hub on");
 			}
-			circuit.hubs = hubs;
+			circuit.hubs = new CircuitHubController[] { hubs[0], hubs[1], hubs[2] };
 			circuit.connectTo = to.transform;
+			CircuitController single = new GameObject("Single", typeof(CircuitController)).GetComponent<CircuitController>();
+			single.hubs = new CircuitHubController[] { hubs[3] };
+			single.connectTo = from.transform;
 			player = Player();
 		});
 		Engine.Frame();
@@ -175,7 +178,7 @@ public class DoorTests : ZoneTest {
 		Enter(from, player);
 		Engine.Run(1);
 		Near(Vector3.zero, player.transform.position);
-		foreach (int i in new int[] { 2, 0, 1, 2, 1, 0 })
+		foreach (int i in new int[] { 2, 0, 1, 2, 1, 0, 3 })
 			hubs[i].SendMessage("OnHit", new HitInfo(null, Vector3.zero, Vector3.up));
 		Assert.True(hubs[0].isOn && hubs[1].isOn && hubs[2].isOn);
 		Assert.Equal(hubs[2].materialOn, hubs[2].renderer.material);

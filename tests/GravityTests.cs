@@ -52,7 +52,7 @@ public class GravityTests : EngineTest {
 	}
 
 	[Fact]
-	public void GravityGunShotTurnsGravityTowardTheHitSurfaceOnlyWhenShown() {
+	public void GravityGunShotTurnsGravityTowardTheHitSurfaceOnlyWhenShownAndHeldPastTheDelay() {
 		GameObject floor = null, wall = null, pillar = null;
 		Engine.Build(() => {
 			GameObject prefab = Level.Player();
@@ -78,6 +78,13 @@ public class GravityTests : EngineTest {
 
 		player.SendMessage("OnWeaponPickup");
 		Level.Run(player, floor, 1);
+		primary.delay.time = 0.1f;
+		Engine.Press("Fire1");
+		Level.Run(player, floor, 0.05f);
+		Engine.Release("Fire1");
+		Level.Run(player, floor, 0.4f);
+		Near(new Vector3(0, -9.8f, 0), Physics.gravity);
+		primary.delay.time = 0;
 		Engine.Press("Fire1");
 		Level.Run(player, floor, 0.06f);
 		Assert.True(laser.enabled && GameObject.Find("Flare") != null);

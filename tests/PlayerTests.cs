@@ -239,8 +239,13 @@ public class PlayerTests : EngineTest {
 	}
 
 	[Fact]
-	public void HideAndShowNowActAtOnceAndPauseTurnsTheCrosshairOff() {
+	public void HideAndShowNowActAtOnceEvenMidHideAndPauseTurnsTheCrosshairOff() {
 		Build();
+		weapon.Hide();
+		Engine.Run(0.1f);
+		weapon.Show(true);
+		Engine.Run(1);
+		Assert.True(gun.renderer.enabled);
 		weapon.Hide(true);
 		Assert.False(gun.renderer.enabled);
 		Assert.Equal(0, weapon.crosshair.crosshair.guiTexture.color.a);

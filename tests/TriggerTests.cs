@@ -64,7 +64,7 @@ public class TriggerTests : ZoneTest {
 	}
 
 	[Fact]
-	public void DamageTriggerSetsItsFogAndHurtsThePlayerEveryPeriodUntilLeft() {
+	public void DamageTriggerSetsItsFogAndHurtsThePlayerEveryPeriodUntilLeftWhateverElseEnters() {
 		DamageTrigger zone = null;
 		PlayerLogic player = null;
 		Engine.Build(() => {
@@ -80,8 +80,11 @@ public class TriggerTests : ZoneTest {
 		Assert.Equal(0.2f, RenderSettings.fogDensity);
 		Engine.Run(0.4f);
 		Assert.Equal(100, health.GetValue(player));
+		GameObject other = Player();
+		Enter(zone, other);
 		Engine.Run(0.2f);
 		Assert.Equal(90, health.GetValue(player));
+		Exit(zone, other);
 		Engine.Run(1);
 		Assert.Equal(80, health.GetValue(player));
 		Exit(zone, player.gameObject);

@@ -35,6 +35,7 @@ namespace UnityEngine {
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; }
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+		public static bool isPlaying { get { return true; } }
 
 		public static void LoadLevel(int index) { pendingLevel = index; }
 		public static void LoadLevel(string name) { pendingLevel = name; }
