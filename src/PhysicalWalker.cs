@@ -258,7 +258,7 @@ public class PhysicalWalker : UnityBehaviour
         get 
         { 
             return  SubstractVectorValue(cameraObject.forward, 
-                    base.transform.up).normalized; 
+                    transform.up).normalized; 
         }
     }
 
@@ -588,7 +588,7 @@ public class PhysicalWalker : UnityBehaviour
 
     void HandleBob()
     {
-        if (@grounded)
+        if (grounded)
         {
 
             float xDist = movementControl.currentStepLength * bobbingControl.bobSpeed;
@@ -603,7 +603,7 @@ public class PhysicalWalker : UnityBehaviour
             {
                 if (bobbingControl.readyToStep)
                 {
-                    base.gameObject.SendMessage("OnStep", SendMessageOptions.DontRequireReceiver);
+                    gameObject.SendMessage("OnStep", SendMessageOptions.DontRequireReceiver);
                     bobbingControl.readyToStep = false;
                 }
             }
