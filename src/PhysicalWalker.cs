@@ -531,7 +531,7 @@ public class PhysicalWalker : UnityBehaviour
         v = SubstractVectorValue(v, -Physics.gravity);
         n = Vector3.Project(v, n);
         n = n + (n * slidingControl.speedControl) + (v - n) * slidingControl.sidewaysControl;
-        return n = n * slidingControl.slidingSpeed;
+        return n * slidingControl.slidingSpeed;
     }
 
     void HandleGravity()
@@ -636,8 +636,7 @@ public class PhysicalWalker : UnityBehaviour
 
     float RayCastDistance()
     {
-        RaycastHit hit;
-        hit = new RaycastHit();
+        RaycastHit hit = new RaycastHit();
         Ray ray = new Ray(transform.position, Physics.gravity.normalized);
 
         Physics.Raycast(ray, out hit);
@@ -756,8 +755,7 @@ public class PhysicalWalker : UnityBehaviour
             }
         }
 
-        velocity = newVelocity;
-        return velocity;
+        return newVelocity;
     }
 
     Vector3 ApplyGravityAndJumping(Vector3 velocity)
