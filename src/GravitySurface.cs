@@ -65,7 +65,7 @@ public class GravitySurface : MonoBehaviour {
     }
     
     public static void ResetGravity() {
-        Physics.gravity = Vector3.down * 9.8f;
+        Physics.gravity = Gravity.defaultGravity;
         suffix = "_down";
         ProcessSurfaces();
         Messenger.Invoke("OnGravityChanged");

@@ -30,7 +30,7 @@ public class SceneManager : MonoBehaviour
 	{
 		// The menu and game-over scenes get standard downward gravity before loading.
 		if(name == "GravitronMainMenu" || name == "GravitronGameOver")
-			Physics.gravity = new Vector3(0, -9.8f, 0);
+			Physics.gravity = Gravity.defaultGravity;
 		
 		Application.LoadLevel(name);
 	}

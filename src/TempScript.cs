@@ -59,7 +59,7 @@ public class TempScript : MonoBehaviour
 	public void GameOver()
 	{
 		// Standard downward gravity is restored before loading the game-over scene.
-		Physics.gravity = new Vector3(0, -9.8f, 0);
+		Physics.gravity = Gravity.defaultGravity;
 		Application.LoadLevel("GravitronGameOver");
 	}
 	
