@@ -21,7 +21,7 @@ public abstract class EngineTest {
 	}
 
 	/// <summary>A receiver of the game's Sender wiring.</summary>
-	protected static Receiver R(MonoBehaviour listener, string method) {
+	protected static Receiver NewReceiver(MonoBehaviour listener, string method) {
 		Receiver r = new Receiver();
 		r.listener = listener;
 		r.method = method;

@@ -14,7 +14,7 @@ public class GravityTests : EngineTest {
 
 	static Sender SendTo(Probe probe) {
 		Sender sender = new Sender();
-		sender.receivers = new Receiver[] { R(probe, "Heard") };
+		sender.receivers = new Receiver[] { NewReceiver(probe, "Heard") };
 		return sender;
 	}
 

@@ -6,7 +6,7 @@ public class PlayerTests : EngineTest {
 	Weapon weapon;
 
 	/// <summary>Receives the walker's messages, as a sound or camera script on the player would.</summary>
-	class Listener : MonoBehaviour {
+	class Probe : MonoBehaviour {
 		public int jumps, steps;
 		void OnJump() { jumps++; }
 		void OnStep() { steps++; }
@@ -86,7 +86,7 @@ public class PlayerTests : EngineTest {
 			Spawn();
 			player.GetComponent<PhysicalWalker>().jumpingControl.perpAmount = 0;
 			GameObject wall = Level.Box("Wall", new Vector3(-1, 1, 0), new Vector3(1, 4, 4));
-			Listener listener = player.AddComponent<Listener>();
+			Probe probe = player.AddComponent<Probe>();
 			Engine.Press("Jump");
 			for (int i = 0; i < 2; i++) {
 				Engine.Collide("OnCollisionStay", player, floor.collider, player.transform.position - Vector3.up, Vector3.up);
@@ -99,7 +99,7 @@ public class PlayerTests : EngineTest {
 				Engine.Frame();
 				top = Mathf.Max(top, player.transform.position.y);
 			}
-			Assert.Equal(1, listener.jumps);
+			Assert.Equal(1, probe.jumps);
 			Assert.False(player.GetComponent<PhysicalWalker>().isGrounded);
 			Assert.InRange(top, 1.9f, 2.1f);
 		}
@@ -108,7 +108,7 @@ public class PlayerTests : EngineTest {
 	[Fact]
 	public void WalkingBobsTheCameraAndEachStepOrLandingPlaysTheGroundsFootstep() {
 		Spawn();
-		Listener listener = player.AddComponent<Listener>();
+		Probe probe = player.AddComponent<Probe>();
 		PhysicMaterial stone = new PhysicMaterial(), wood = new PhysicMaterial();
 		floor.collider.sharedMaterial = stone;
 		GameObject wall = Level.Box("Wall", new Vector3(-3, 5, 0), new Vector3(1, 10, 20));
@@ -121,14 +121,14 @@ public class PlayerTests : EngineTest {
 		Engine.SetAxis("Vertical", 1);
 		float low = 1, high = 0;
 		for (int i = 0; i < 300; i++) {
-			int steps = listener.steps;
+			int steps = probe.steps;
 			Level.Run(player, floor, 0.02f);
 			low = Mathf.Min(low, camera.localPosition.y);
 			high = Mathf.Max(high, camera.localPosition.y);
-			Assert.Equal(listener.steps > steps, player.audio.isPlaying);
+			Assert.Equal(probe.steps > steps, player.audio.isPlaying);
 		}
 		Assert.True(high - low > 1.5f, "bob " + low + ".." + high);
-		Assert.Equal(3, listener.steps);
+		Assert.Equal(3, probe.steps);
 
 		Engine.SetAxis("Vertical", 0);
 		Physics.gravity = new Vector3(-9.8f, 0, 0);

@@ -12,7 +12,7 @@ public abstract class ZoneTest : EngineTest {
 		void C() { got += "C"; }
 	}
 
-	protected static Listener L(GameObject target, string method) {
+	protected static Listener NewListener(GameObject target, string method) {
 		Listener l = new Listener();
 		l.target = target;
 		l.method = method;
@@ -47,9 +47,9 @@ public class TriggerTests : ZoneTest {
 			probe = new GameObject("Probe", typeof(Probe)).GetComponent<Probe>();
 			zone = Box("Zone").AddComponent<Trigger>();
 			zone.triggerOnce = true;
-			zone.enterListeners = new Listener[] { L(probe.gameObject, "A") };
-			zone.onEnter.receivers = new Receiver[] { R(probe, "B") };
-			zone.onExit.receivers = new Receiver[] { R(probe, "C") };
+			zone.enterListeners = new Listener[] { NewListener(probe.gameObject, "A") };
+			zone.onEnter.receivers = new Receiver[] { NewReceiver(probe, "B") };
+			zone.onExit.receivers = new Receiver[] { NewReceiver(probe, "C") };
 			player = Player();
 			box = Box("Box");
 		});
@@ -158,8 +158,8 @@ public class TriggerTests : ZoneTest {
 			rock = Box("Rock");
 			plate = Box("Plate").AddComponent<CollisionTrigger>();
 			plate.onCollisionWith = ball.collider;
-			plate.onTrigger.receivers = new Receiver[] { R(probe, "A") };
-			plate.sender.receivers = new Receiver[] { R(probe, "B") };
+			plate.onTrigger.receivers = new Receiver[] { NewReceiver(probe, "A") };
+			plate.sender.receivers = new Receiver[] { NewReceiver(probe, "B") };
 			button = Box("Button").AddComponent<CollisionTriggerEx>();
 			button.colliderObject = ball;
 			button.listener = new GameObject[] { probe.gameObject };
@@ -183,15 +183,15 @@ public class TriggerTests : ZoneTest {
 		EnableTrigger enabler = null;
 		Engine.Build(() => {
 			probe = new GameObject("Probe", typeof(Probe)).GetComponent<Probe>();
-			new GameObject("Loaded", typeof(LevelLoadedTrigger)).GetComponent<LevelLoadedTrigger>().onTrigger.receivers = new Receiver[] { R(probe, "A") };
-			new GameObject("Start", typeof(StartTrigger)).GetComponent<StartTrigger>().listeners = new Receiver[] { R(probe, "B") };
+			new GameObject("Loaded", typeof(LevelLoadedTrigger)).GetComponent<LevelLoadedTrigger>().onTrigger.receivers = new Receiver[] { NewReceiver(probe, "A") };
+			new GameObject("Start", typeof(StartTrigger)).GetComponent<StartTrigger>().listeners = new Receiver[] { NewReceiver(probe, "B") };
 			enabler = new GameObject("Enabler", typeof(EnableTrigger)).GetComponent<EnableTrigger>();
-			enabler.onDisable.receivers = new Receiver[] { R(probe, "C") };
+			enabler.onDisable.receivers = new Receiver[] { NewReceiver(probe, "C") };
 			hit = new GameObject("Target", typeof(HitTrigger)).GetComponent<HitTrigger>();
-			hit.onHit.receivers = new Receiver[] { R(enabler, "Disable") };
+			hit.onHit.receivers = new Receiver[] { NewReceiver(enabler, "Disable") };
 			input = new GameObject("Input", typeof(InputTrigger)).GetComponent<InputTrigger>();
 			input.triggerOnHold = true;
-			input.listeners.receivers = new Receiver[] { R(probe, "A") };
+			input.listeners.receivers = new Receiver[] { NewReceiver(probe, "A") };
 		});
 		Engine.Frame();
 		Assert.Equal("A", probe.got);
@@ -219,8 +219,8 @@ public class TriggerTests : ZoneTest {
 			probe = new GameObject("Probe", typeof(Probe)).GetComponent<Probe>();
 			zone = Box("Zone").AddComponent<TriggerScript>();
 			zone.useOnce = true;
-			zone.onEnterListeners = new Listener[] { L(probe.gameObject, "A") };
-			zone.onExitListeners = new Listener[] { L(probe.gameObject, "B") };
+			zone.onEnterListeners = new Listener[] { NewListener(probe.gameObject, "A") };
+			zone.onExitListeners = new Listener[] { NewListener(probe.gameObject, "B") };
 			curtain = Box("Curtain").AddComponent<ShowHideTrigger>();
 			curtain.target = new GameObject("Room");
 			curtain.target.active = false;
