@@ -169,8 +169,7 @@ public class Game : Singleton<Game>
 	
 	public static int GetLastLevelId()
 	{
-		int mylevel = PlayerPrefs.GetInt("SavedLevel", 3);
-		return mylevel;
+		return PlayerPrefs.GetInt("SavedLevel", 3);
 	}
 	
 	public static void MainMenu()

@@ -22,8 +22,7 @@ public class Inventory{
 	/// type.
 	/// </summary>
 	public void Add(string item){
-		Item _item = new Item(item, "none");
-		Add(_item);
+		Add(new Item(item, "none"));
 	}
 
 	public void Remove(Item item){
